@@ -151,7 +151,7 @@ namespace Morpho
         /// </summary>
         public static Bitmap DistanceMapToBitmap(int[,] DistanceMap, int MaxDistance)
         {
-            Bitmap bmp = new Bitmap(DistanceMap.GetLength(0), DistanceMap.GetLength(1), PixelFormat.Format24bppRgb);
+            Bitmap bmp = new Bitmap(DistanceMap.GetLength(1), DistanceMap.GetLength(0), PixelFormat.Format24bppRgb);
             BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height),ImageLockMode.WriteOnly , PixelFormat.Format24bppRgb);
 
             unsafe
@@ -169,6 +169,8 @@ namespace Morpho
                         // Each pixel is three bytes in 24bpp format.
                         p = p + 3;
                     }
+                    // Skip the row padding.
+                    p += bmpData.Stride - bmp.Width * 3;
                 }
             }
             bmp.UnlockBits(bmpData);
@@ -180,7 +182,7 @@ namespace Morpho
         /// </summary>
         public static void GetDistanceMap(Bitmap bmp, out int[,] DistanceMap, out int MaxDistance)
         {
-            DistanceMap = new int[bmp.Width, bmp.Height];
+            DistanceMap = new int[bmp.Height, bmp.Width];
             // A cross-shaped structuring element, so only the 4-connected neighbours and the
             // centre take part in the erosion.
             byte[,] Morph = new byte[3, 3] { { 0, 1, 0 }, { 1, 1, 1 }, { 0, 1, 0 } };
@@ -257,6 +259,8 @@ namespace Morpho
                             pori = pori + 3;
                             pA += 3;
                         }
+                        pori += nOffset;
+                        pA += nOffset;
                     }
                 }
                 while (change);

@@ -127,13 +127,15 @@ namespace OpenTkMoleView
 
         void Application_Idle(object sender, EventArgs e)
         {
-            // Rendering continues while no window messages are waiting. This gives continuous
-            // animation without a timer. FPS counts these frames until timerFPS resets it every
-            // second.
-            while (GLControl.IsIdle)
+            // One frame is drawn per idle event, and invalidating the control brings the next
+            // one, so rendering continues between window messages without a timer. (Under Mono,
+            // GLControl.IsIdle stays true while messages wait, so a loop on it never returns.)
+            // FPS counts these frames until timerFPS resets it every second.
+            if (GLControl.IsIdle)
             {
 
                 Render();
+                GLControl.Invalidate();
             }
         }
 
@@ -1143,9 +1145,9 @@ namespace OpenTkMoleView
                 }
                 TheBrushDTFT.ComputeDistanceMap();
 
-                // If MaxClusterID is 0, as for images and data cubes, this is 0/0 and gives NaN in
-                // Zfilter.
-                Zfilter = (float)(btwID) / (float)MaxClusterID;
+                // With a single cluster (MaxClusterID 0, as for images and data cubes) the filter
+                // belongs at 0.
+                Zfilter = MaxClusterID == 0 ? 0 : (float)(btwID) / (float)MaxClusterID;
             }
 
             // Calling the move handler right away applies a brush stroke at the press point,
@@ -1557,9 +1559,8 @@ namespace OpenTkMoleView
                 comboBoxImageFilter.Items.Add(s);
             }
 
-            // Selecting the item sets SelectedItem to an enum value, not a string.
-            // SelectedIndexChanged casts SelectedItem to string.
-            comboBoxImageFilter.SelectedItem = (ImageFiltering)Enum.Parse(typeof(ImageFiltering), TheImageFiltering.ToString());
+            // The items are strings, and SelectedIndexChanged casts SelectedItem to string.
+            comboBoxImageFilter.SelectedItem = TheImageFiltering.ToString();
 
         }
 
@@ -1948,9 +1949,8 @@ namespace OpenTkMoleView
         private void buttonSavePicture_Click(object sender, EventArgs e)
         {
             Bitmap Image = GrabScreenshot();
-            // IndexPictureFileName is never increased here, so each save writes to the same file
-            // name.
-            Image.Save("MoleView" + IndexPictureFileName + ".png", System.Drawing.Imaging.ImageFormat.Png);
+            // Each save writes the next number.
+            Image.Save("MoleView" + IndexPictureFileName++ + ".png", System.Drawing.Imaging.ImageFormat.Png);
         }
 
         public Bitmap GrabScreenshot()
