@@ -127,15 +127,14 @@ namespace OpenTkMoleView
 
         void Application_Idle(object sender, EventArgs e)
         {
-            // One frame is drawn per idle event, and invalidating the control brings the next
-            // one, so rendering continues between window messages without a timer. (Under Mono,
+            // One frame is drawn per idle event, and idle events keep coming while no window
+            // messages are waiting. This gives continuous animation without a timer. (Under Mono,
             // GLControl.IsIdle stays true while messages wait, so a loop on it never returns.)
             // FPS counts these frames until timerFPS resets it every second.
             if (GLControl.IsIdle)
             {
 
                 Render();
-                GLControl.Invalidate();
             }
         }
 
@@ -1107,6 +1106,8 @@ namespace OpenTkMoleView
 
         public void GLControl_MouseDown(object sender, MouseEventArgs e)
         {
+            // A click gives the view the keyboard focus back (Mono does not), so the keys reach it.
+            GLControl.Focus();
             //Get the coordinate of the mouse in OpenTK coordiantes
             PMouseDown = GetOpenTKMousePostion(new Point(e.X, e.Y));
             BMouseDown = true;
