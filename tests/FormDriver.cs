@@ -23,6 +23,8 @@ namespace MoleView.Tests
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             FormOpenTk.BackGroundColor = Color.Black;
+            // The lens follows the real pointer: park it off the view until a test moves it.
+            Cursor.Position = new Point(Screen.PrimaryScreen.Bounds.Width - 1, Screen.PrimaryScreen.Bounds.Height - 1);
             Form = new FormOpenTk();
             Form.StartPosition = FormStartPosition.Manual;
             Form.Location = new Point(0, 0);
