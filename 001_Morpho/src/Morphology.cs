@@ -178,7 +178,7 @@ namespace Morpho
         }
 
         /// <summary>
-        /// /Compute DT map but fails with some set of forme (very slow);
+        /// /Compute DT map by successive erosions (very slow);
         /// </summary>
         public static void GetDistanceMap(Bitmap bmp, out int[,] DistanceMap, out int MaxDistance)
         {

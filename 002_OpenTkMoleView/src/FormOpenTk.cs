@@ -1146,8 +1146,7 @@ namespace OpenTkMoleView
                 }
                 TheBrushDTFT.ComputeDistanceMap();
 
-                // With a single cluster (MaxClusterID 0, as for images and data cubes) the filter
-                // belongs at 0.
+                // With a single cluster (MaxClusterID 0) the filter belongs at 0.
                 Zfilter = MaxClusterID == 0 ? 0 : (float)(btwID) / (float)MaxClusterID;
             }
 
