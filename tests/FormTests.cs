@@ -173,7 +173,6 @@ namespace MoleView.Tests
             using (var d = new FormDriver())
             {
                 Shape s = MiddleShape(d, 0);
-                d.Form.Zfilter = 0;
                 var home = new PointF(s.X, s.Y);
                 Point p = d.Pixel(home.X, home.Y);
                 // The lens sits far away, so only the brush acts.
@@ -237,7 +236,6 @@ namespace MoleView.Tests
             using (var d = new FormDriver())
             {
                 Shape s = MiddleShape(d, 0);
-                d.Form.Zfilter = 0;
                 Point p = d.Pixel(s.X + 0.05f, s.Y);
                 var home = new PointF(s.X, s.Y);
                 // Released: the lens is held off for trails.
@@ -266,7 +264,6 @@ namespace MoleView.Tests
             using (var d = new FormDriver())
             {
                 Shape s = MiddleShape(d, 0);
-                d.Form.Zfilter = 0;
                 var home = new PointF(s.X, s.Y);
                 d.Key(Keys.F);
                 d.Frames(20, d.Pixel(s.X + 0.05f, s.Y));
@@ -306,7 +303,6 @@ namespace MoleView.Tests
 
                 // A larger push magnitude moves a shape further in one frame.
                 d.Control<RadioButton>("radioButtonFilterOnAltitude").Checked = true;
-                d.Form.Zfilter = 0;
                 float[] moves = new float[2];
                 for (int i = 0; i < 2; i++)
                 {
