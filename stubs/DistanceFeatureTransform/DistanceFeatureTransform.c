@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native DistanceFeatureTransform library that Morpho.Morphology calls
- * (the original, a separate GPU-based library, is not part of this project).
+ * (the original `DistanceFeatureTransform.dll` is not part of this project).
  * Only the entry points Morphology uses: ComputeFTD, GetBandLenght, GetBand.
  *
  * ComputeFTD: for every pixel of a width x height row-major image, the exact Euclidean
