@@ -56,7 +56,7 @@ void ComputeFTD(const float *img, float **ft, float **dt, int width, int height)
         const double *f = g + y * width;
         k = -1;
         for (q = 0; q < width; q++) {
-            double s;
+            double s = -inf;   /* where the new parabola starts to be the lowest */
             if (f[q] >= inf) continue;
             while (k >= 0) {
                 s = ((f[q] + (double)q * q) - (f[v[k]] + (double)v[k] * v[k])) / (2.0 * (q - v[k]));
@@ -65,7 +65,7 @@ void ComputeFTD(const float *img, float **ft, float **dt, int width, int height)
             }
             k++;
             v[k] = q;
-            z[k] = k == 0 ? -inf : ((f[q] + (double)q * q) - (f[v[k - 1]] + (double)v[k - 1] * v[k - 1])) / (2.0 * (q - v[k - 1]));
+            z[k] = s;
             z[k + 1] = inf;
         }
         for (x = 0, q = 0; x < width; x++) {
