@@ -18,6 +18,12 @@ namespace MoleView.Tests
             return (float)Math.Sqrt((s.X - p.X) * (s.X - p.X) + (s.Y - p.Y) * (s.Y - p.Y));
         }
 
+        /// <summary>The brush's distance at a point in image coordinates, converted as FormOpenTk does.</summary>
+        static float BrushDepth(FormDriver d, float x, float y)
+        {
+            return d.Form.TheBrushDTFT.GetDistanceMapValue((x + 1) / 2, 1 - (y + 1) / 2);
+        }
+
         static Shape MiddleShape(FormDriver d, int line)
         {
             Shape[] l = d.Form.DisplayedLinesTab[line];
@@ -182,16 +188,16 @@ namespace MoleView.Tests
                 d.MouseDown(MouseButtons.Left, p);
                 d.MouseUp(MouseButtons.Left, p);
                 d.KeyUp(Keys.B);
-                Assert.True(d.Form.TheBrushDTFT.GetDistanceMapValue((home.X + 1) / 2, 1 - (home.Y + 1) / 2) > 0);
+                float depth = BrushDepth(d, home.X, home.Y);
+                Assert.True(depth > 0);
 
                 // Pushed toward the region's edge, where the pull back home balances the push.
-                float depth = d.Form.TheBrushDTFT.GetDistanceMapValue((home.X + 1) / 2, 1 - (home.Y + 1) / 2);
                 d.Frames(60);
-                Assert.True(d.Form.TheBrushDTFT.GetDistanceMapValue((s.X + 1) / 2, 1 - (s.Y + 1) / 2) < depth / 2);
+                Assert.True(BrushDepth(d, s.X, s.Y) < depth / 2);
                 Assert.True(Distance(s, home) > 0.1f, "moved " + Distance(s, home));
 
                 d.Key(Keys.A);
-                Assert.Equal(0f, d.Form.TheBrushDTFT.GetDistanceMapValue((home.X + 1) / 2, 1 - (home.Y + 1) / 2));
+                Assert.Equal(0f, BrushDepth(d, home.X, home.Y));
             }
         }
 
@@ -208,7 +214,7 @@ namespace MoleView.Tests
                 d.MouseDown(MouseButtons.Middle, p);
                 d.MouseUp(MouseButtons.Middle, p);
                 Assert.Equal(s.ClusterID / 3f, d.Form.Zfilter, 4);
-                Assert.True(d.Form.TheBrushDTFT.GetDistanceMapValue((s.X + 1) / 2, 1 - (s.Y + 1) / 2) > 0);
+                Assert.True(BrushDepth(d, s.X, s.Y) > 0);
             }
         }
 
