@@ -60,6 +60,7 @@ namespace MoleView.Tests
             int[,] map;
             int max;
             Morphology.GetDistanceMap(bmp, out map, out max);
+            Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(4, 2).ToArgb());
             Assert.Equal(6, map.GetLength(0));
             Assert.Equal(9, map.GetLength(1));
             Assert.Equal(2, map[1, 4]);

@@ -188,6 +188,8 @@ namespace Morpho
             byte[,] Morph = new byte[3, 3] { { 0, 1, 0 }, { 1, 1, 1 }, { 0, 1, 0 } };
             int distance = 1;
             bool change = false;
+            // Work on a copy, so the caller's picture is not eroded.
+            bmp = (Bitmap)bmp.Clone();
             Bitmap erode = (Bitmap)bmp.Clone();
             BitmapData erodeData = erode.LockBits(new Rectangle(0, 0, erode.Width, erode.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
@@ -270,6 +272,8 @@ namespace Morpho
                 MaxDistance = distance;
                 bmp.UnlockBits(bmpData);
                 erode.UnlockBits(erodeData);
+                bmp.Dispose();
+                erode.Dispose();
             }
 
 
