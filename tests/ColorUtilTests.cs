@@ -39,11 +39,14 @@ namespace MoleView.Tests
             // Hues either side of 0 degrees.
             Assert.Equal(4.3065, ColorUtil.deltaE2000(new Lab { L = 50, a = 2.5, b = 0 }, new Lab { L = 50, a = 0, b = -2.5 }), 3);
 
-            // ImageReader reads C as the hue angle (shifted into 0..2 pi) and H as the chroma.
+            // C is the chroma, H the hue angle in 0..2 pi; LCH_to_Lab turns them back.
             LCH lch = ColorUtil.Lab_to_LCH(new Lab { L = 50, a = 0, b = -2 });
             Assert.Equal(50, lch.L);
-            Assert.Equal(2, lch.H, 6);
-            Assert.Equal(System.Math.PI / 2, lch.C, 6);
+            Assert.Equal(2, lch.C, 6);
+            Assert.Equal(3 * System.Math.PI / 2, lch.H, 6);
+            Lab back = ColorUtil.LCH_to_Lab(lch);
+            Assert.Equal(0, back.a, 6);
+            Assert.Equal(-2, back.b, 6);
         }
 
         [Fact]

@@ -81,12 +81,23 @@ namespace MoleView.Tests
             {
                 // The button's file dialog is modal; the form's own loader is called with the picked file.
                 d.Call("ReadImageDataSets", CreatePicture(), 1);
-                Assert.Equal("Point number = 35" + Environment.NewLine, d.Info);
+                Assert.Equal("Point number = 48" + Environment.NewLine, d.Info);
                 Assert.Equal(FormOpenTk.DrawingStyle.image, d.Form.TheDrawingStyle);
                 Shape[] pixels = d.Form.DisplayedLinesTab[0];
                 Assert.Equal(Color.White.ToArgb(), pixels[0].OriginColor.ToArgb());
                 Assert.Equal(Color.FromArgb(200, 30, 10).ToArgb(), pixels[6].OriginColor.ToArgb());
                 d.Frames(1, d.Pixel(0.9f, 0.9f));
+
+                // A black picture: its largest lightness and chroma are 0.
+                string black = Path.Combine(Path.GetTempPath(), "moleview-black.png");
+                using (var bmp = new Bitmap(4, 3))
+                {
+                    using (Graphics g = Graphics.FromImage(bmp))
+                        g.Clear(Color.Black);
+                    bmp.Save(black);
+                }
+                d.Call("ReadImageDataSets", black, 1);
+                Assert.Equal("Point number = 12" + Environment.NewLine, d.Info);
             }
         }
 

@@ -1951,6 +1951,7 @@ namespace OpenTkMoleView
             Bitmap Image = GrabScreenshot();
             // Each save writes the next number.
             Image.Save("MoleView" + IndexPictureFileName++ + ".png", System.Drawing.Imaging.ImageFormat.Png);
+            Image.Dispose();
         }
 
         public Bitmap GrabScreenshot()

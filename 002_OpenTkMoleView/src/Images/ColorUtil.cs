@@ -32,7 +32,7 @@ namespace OpenTkMoleView.Images
 				return "R : " + R + " G : " + G + " B : " + B;
 			}
 
-			static internal bool Clamp(RGB col)
+			static internal bool Clamp(ref RGB col)
 			{
 				bool clamped = false;
 				if (col.R > 255.0)
@@ -626,7 +626,7 @@ namespace OpenTkMoleView.Images
 		
 			public static LCH Lab_to_LCH(Lab lab)
 			{
-				return new LCH() {L = lab.L, H = Math.Sqrt(lab.a * lab.a + lab.b * lab.b), C = Math.Atan2(lab.b, lab.a) + Math.PI};
+				return new LCH() {L = lab.L, C = Math.Sqrt(lab.a * lab.a + lab.b * lab.b), H = (Math.Atan2(lab.b, lab.a) + 2 * Math.PI) % (2 * Math.PI)};
 			}
 
 			public static Lab LCH_to_Lab(LCH lch)

@@ -36,9 +36,9 @@ namespace OpenTkMoleView.Images
             float hmax = 0.0f;
 
             float wdh = (float)bitmap.Width / (float)bitmap.Height;
-            while (i < bitmap.Height - 1)
+            while (i < bitmap.Height)
             {
-                while (j < bitmap.Width - 1)
+                while (j < bitmap.Width)
                 {
                     Color col = bitmap.GetPixel(j, i);
                     RGB rgb = new RGB((double)col.R, (double)col.G, (double)col.B);
@@ -56,8 +56,10 @@ namespace OpenTkMoleView.Images
                     pix.B = (float)rgb.B / 255.0f;
                     
                     pix.L = (float)lch.L;
-                    pix.C = (float)lch.C;
-                    pix.H = (float)lch.H;
+                    // The colour wheel takes C as its angle, the hue turned half a turn to face
+                    // its R, G and B marks, and H, the chroma, as its radius.
+                    pix.C = (float)(lch.H + System.Math.PI);
+                    pix.H = (float)lch.C;
 
                     if (pix.H > hmax) hmax = pix.H;
                     if (pix.L > lmax) lmax = pix.L;
@@ -69,6 +71,7 @@ namespace OpenTkMoleView.Images
                 j = 0;
                 i += downsampling;
             }
+            bitmap.Dispose();
             ImageData = datList.ToArray();
 
             int max = 255;
@@ -81,9 +84,9 @@ namespace OpenTkMoleView.Images
             {
 
                 // After dividing by the largest value seen, L and H lie in 0 to 1, so each bin
-                // index (int)(v * 255) stays within 0 to 255.
-                ImageData[l].L /= lmax;
-                ImageData[l].H /= hmax;
+                // index (int)(v * 255) stays within 0 to 255. A largest value of 0 leaves them at 0.
+                if (lmax > 0) ImageData[l].L /= lmax;
+                if (hmax > 0) ImageData[l].H /= hmax;
                 
                 tmp = ImageData[l];
                 k = (int)(tmp.L * max);
