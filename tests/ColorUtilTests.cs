@@ -52,12 +52,12 @@ namespace MoleView.Tests
         [Fact]
         public void HslConversions()
         {
-            HSL red = ColorUtil.HSL_to_RGB(Color.FromArgb(255, 0, 0));
+            HSL red = ColorUtil.RGB_to_HSL(Color.FromArgb(255, 0, 0));
             Assert.Equal(0, red.H, 5);
             Assert.Equal(1, red.S, 5);
             Assert.Equal(0.5, red.L, 5);
 
-            HSL blue = ColorUtil.HSL_to_RGB(Color.FromArgb(0, 0, 255));
+            HSL blue = ColorUtil.RGB_to_HSL(Color.FromArgb(0, 0, 255));
             Assert.Equal(2.0 / 3.0, blue.H, 5);
             Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), ColorUtil.HSL_to_RGB(blue).ToArgb());
 

@@ -568,7 +568,7 @@ namespace OpenTkMoleView.Images
 			/// Hue comes back as a fraction of a turn in 0 to 1. Pure red (255, 0, 0) gives H = 0,
 			/// S = 1, L = 0.5.
 			/// </summary>
-			public static HSL HSL_to_RGB(Color c)
+			public static HSL RGB_to_HSL(Color c)
 			{	
 				float h = 0, s = 0; 
 
