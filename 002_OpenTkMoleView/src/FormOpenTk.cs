@@ -408,15 +408,15 @@ namespace OpenTkMoleView
             //Alpha value falloff according to MoleView displacement
             if (TheDisplayMode != DisplayModes.Interpolation)
             {
-                float movingDistance = (float)(item.X - item.OriginalPosX) * (item.X - item.OriginalPosX) + (float)(item.Y - item.OriginalPosY) * (item.Y - item.OriginalPosY);
+                float movingDistance = (item.X - item.OriginalPosX) * (item.X - item.OriginalPosX) + (item.Y - item.OriginalPosY) * (item.Y - item.OriginalPosY);
                 float movingDistanceNeigh1 = movingDistance;
                 float movingDistanceNeigh2 = movingDistance;
                 if (nextItem != null)
-                    movingDistanceNeigh1 = (float)(nextItem.X - nextItem.OriginalPosX) * (float)(nextItem.X - nextItem.OriginalPosX) +
-                                          (float)(nextItem.Y - nextItem.OriginalPosY) * (float)(nextItem.Y - nextItem.OriginalPosY);
+                    movingDistanceNeigh1 = (nextItem.X - nextItem.OriginalPosX) * (nextItem.X - nextItem.OriginalPosX) +
+                                          (nextItem.Y - nextItem.OriginalPosY) * (nextItem.Y - nextItem.OriginalPosY);
                 if (prevItem != null)
-                    movingDistanceNeigh2 = (float)(prevItem.X - prevItem.OriginalPosX) * (float)(prevItem.X - prevItem.OriginalPosX) +
-                                          (float)(prevItem.Y - prevItem.OriginalPosY) * (float)(prevItem.Y - prevItem.OriginalPosY);
+                    movingDistanceNeigh2 = (prevItem.X - prevItem.OriginalPosX) * (prevItem.X - prevItem.OriginalPosX) +
+                                          (prevItem.Y - prevItem.OriginalPosY) * (prevItem.Y - prevItem.OriginalPosY);
 
                 // Taking the largest displacement of the point and its two neighbours fades both
                 // ends of a segment together, so a moved segment does not leave a half-opaque
@@ -425,7 +425,7 @@ namespace OpenTkMoleView
                 movingDistance = Math.Max(movingDistance, movingDistanceNeigh2);
                 //Remove alpha falloff for the data cube
                 if (TheDrawingStyle != DrawingStyle.DataCube)
-                    newAlpha = defaultAlpha - (float)(movingDistance / (MouseWidth * MouseWidth) * 4 * defaultAlpha);
+                    newAlpha = defaultAlpha - movingDistance / (MouseWidth * MouseWidth) * 4 * defaultAlpha;
                 if (newAlpha < 0)
                     newAlpha = 0;
             }
@@ -534,7 +534,7 @@ namespace OpenTkMoleView
 
             int nbr_pts = 50;
             // Ring thickness follows the radius at 2%, but is never thinner than 0.01.
-            float shift = (float)Math.Max(0.01f, radius * 0.02f);
+            float shift = Math.Max(0.01f, radius * 0.02f);
 
 
 
@@ -713,7 +713,7 @@ namespace OpenTkMoleView
         {
             float zVal = 0;
             if (radioButtonClusterOnClusterID.Checked)
-                zVal = (float)s.ClusterIDF;
+                zVal = s.ClusterIDF;
             else
                 zVal = s.Z;
 
@@ -891,8 +891,8 @@ namespace OpenTkMoleView
                         {
                             if (TheImageFiltering == ImageFiltering.Histogram)
                             {
-                                float recordedX = (float)s.OriginalPosX1;
-                                float recordedY = (float)s.OriginalPosY1;
+                                float recordedX = s.OriginalPosX1;
+                                float recordedY = s.OriginalPosY1;
                                 // For the histogram, the stored [0,1] histogram coordinates are
                                 // scaled into a square of side MouseWidth, centred on the mouse.
                                 LocalVOriginal = new System.Drawing.PointF(recordedX * MouseWidth + M.X - MouseWidth / 2, recordedY * MouseWidth + M.Y - MouseWidth / 2);
@@ -1273,7 +1273,7 @@ namespace OpenTkMoleView
             float z = 0;
             // If neither radio button is checked, z stays 0 and the band test runs against 0.
             if (radioButtonClusterOnClusterID.Checked)
-                z = (float)s.ClusterIDF;
+                z = s.ClusterIDF;
 
             if (radioButtonFilterOnAltitude.Checked)
                 z = s.Z;
@@ -1880,7 +1880,6 @@ namespace OpenTkMoleView
 
                     shapes[tabIndex][i].X = shapes[tabIndex][i].OriginalPosX;
                     shapes[tabIndex][i].Y = shapes[tabIndex][i].OriginalPosY;
-                    shapes[tabIndex][i].ClusterID = shapes[tabIndex][i].ClusterID;
 
                     pointNBR=pointNBR+1;
 
@@ -1939,8 +1938,8 @@ namespace OpenTkMoleView
         {
             // Both values come from controls limited to [0.01, 1] with steps of 0.01. This handler
             // is shared by the two controls.
-            kMouse = (float)(decimal)numericUpDownPushMagnitude.Value;
-            Korigine = (float)(decimal)numericUpDownAttract.Value;
+            kMouse = (float)numericUpDownPushMagnitude.Value;
+            Korigine = (float)numericUpDownAttract.Value;
         }
 
 

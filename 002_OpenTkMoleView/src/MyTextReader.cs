@@ -50,13 +50,12 @@ namespace OpenTkMoleView
                 {
                     for (int p = 0; p < points.Count; p++)
                     {
-                        var _tmp = points[p];
-                        _tmp.X = Scale(points[p].X, min.X, max.X, -1, 1);
-                        _tmp.Y = Scale(points[p].Y, min.Y, max.Y, -1, 1);
-                        _tmp.Z = Scale(points[p].Z, min.Z, max.Z, 0,1);
-                        _tmp.ClusterID = points[p].ClusterID;
-                        _tmp.ClusterIDF = Scale(points[p].ClusterID, min.ClusterID, max.ClusterID, 0, 1);
-                        points[p] = new Shape(_tmp.X, _tmp.Y, _tmp.Z,_tmp.ClusterID,_tmp.ClusterIDF);
+                        var point = points[p];
+                        point.X = Scale(points[p].X, min.X, max.X, -1, 1);
+                        point.Y = Scale(points[p].Y, min.Y, max.Y, -1, 1);
+                        point.Z = Scale(points[p].Z, min.Z, max.Z, 0,1);
+                        point.ClusterIDF = Scale(points[p].ClusterID, min.ClusterID, max.ClusterID, 0, 1);
+                        points[p] = new Shape(point.X, point.Y, point.Z,point.ClusterID,point.ClusterIDF);
                     }
                 }
             }
@@ -70,7 +69,7 @@ namespace OpenTkMoleView
                 return 0;
             float delta = maxScale - minScale;
             // Example: value 5 in 0..10 scaled to -1..1 gives -1 + 0.5 * 2 = 0.
-            float v = minScale + (((float)(value - min) / (float)(max - min)) * delta);
+            float v = minScale + (((value - min) / (max - min)) * delta);
             return v;
         }
 

@@ -464,9 +464,9 @@ namespace OpenTkMoleView.Images
 			{
 				XYZ xyz;
 
-				double R = (double)r/255;
-				double G = (double)g/255;
-				double B = (double)b/255;
+				double R = r/255;
+				double G = g/255;
+				double B = b/255;
 
 				// Undoes the sRGB gamma. The 0.04045 threshold here corresponds to the 0.0031308
 				// threshold in XYZ_to_RGB.

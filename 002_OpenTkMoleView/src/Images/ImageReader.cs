@@ -41,7 +41,7 @@ namespace OpenTkMoleView.Images
                 while (j < bitmap.Width)
                 {
                     Color col = bitmap.GetPixel(j, i);
-                    RGB rgb = new RGB((double)col.R, (double)col.G, (double)col.B);
+                    RGB rgb = new RGB(col.R, col.G, col.B);
                     XYZ xyz = ColorUtil.RGB_to_XYZ(col.R, col.G, col.B);
                     Lab lab = ColorUtil.XYZ_to_Lab(xyz);
                     LCH lch = ColorUtil.Lab_to_LCH(lab);
